@@ -845,14 +845,6 @@ namespace mvFile
 						item.SubItems.Add(string.Format("{0:N0}", size) + " KB");
 						item.SubItems.Add(string.Format("{0:yyyy/MM/dd hh:mm:ss}", info.LastWriteTime));
 
-						// Grows the array by one for each file that matches, in read order, so
-						// each entry lines up with the order in which files were met.
-						DateTime[] fileDateTimeArraySave = new DateTime[this.fileDateTimeArray.Length];
-						Array.Copy(this.fileDateTimeArray, fileDateTimeArraySave, this.fileDateTimeArray.Length);
-						this.fileDateTimeArray = new DateTime[this.fileDateTimeArray.Length + 1];
-						Array.Copy(fileDateTimeArraySave, this.fileDateTimeArray, fileDateTimeArraySave.Length);
-						this.fileDateTimeArray[this.fileDateTimeArray.Length - 1] = info.LastWriteTime;
-
 						item.SubItems.Add(info.Extension.Replace(".", ""));
 						item.SubItems.Add(info.DirectoryName);
 						bool bEqual = false;
@@ -870,6 +862,14 @@ namespace mvFile
 						}
 						if (bEqual == false)
 						{
+							// Grows the array by one for each file that is added, so each entry
+							// lines up with its item in the list.
+							DateTime[] fileDateTimeArraySave = new DateTime[this.fileDateTimeArray.Length];
+							Array.Copy(this.fileDateTimeArray, fileDateTimeArraySave, this.fileDateTimeArray.Length);
+							this.fileDateTimeArray = new DateTime[this.fileDateTimeArray.Length + 1];
+							Array.Copy(fileDateTimeArraySave, this.fileDateTimeArray, fileDateTimeArraySave.Length);
+							this.fileDateTimeArray[this.fileDateTimeArray.Length - 1] = info.LastWriteTime;
+
 							originalFileList.Items.Add(item);
 						}
 					}
@@ -1118,6 +1118,88 @@ namespace mvFile
 				}
 			}
 			return retValue;
+		}
+
+		private void runButton_Click(object sender, System.EventArgs e)
+		{
+			if (copyComboBox.Text.Equals("") == true)
+			{
+				MessageBox.Show("コピー先のフォルダを指定してください。", this.aplTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+
+			copyList.Items.Clear();
+			for (int i = 0; i < originalFileList.Items.Count; i++)
+			{
+				ListViewItem item = originalFileList.Items[i];
+				if (item.Checked == false) continue;
+
+				string copyFrom = item.SubItems[4].Text + "\\" + item.Text;
+				string copyTo = copyComboBox.Text;
+				if (folderCheckBox.Checked == true)
+				{
+					// The folder that refreshTreeView previews, from this file's date, with "ex"
+					// as the file's extension.
+					string cs = String.Format("{0:" + this.folderComboBox.Text + "}", this.fileDateTimeArray[i]);
+					cs = cs.Replace("ex", item.SubItems[3].Text);
+					copyTo += "\\" + ReplaceString(cs, '/', '\\');
+				}
+				Directory.CreateDirectory(copyTo);
+
+				// pFrom and pTo are lists that end with two NULs; StringToHGlobalAnsi adds the second.
+				SHFILEOPSTRUCT fileOp = new SHFILEOPSTRUCT();
+				fileOp.hWnd = this.Handle;
+				if (radioCopy.Checked)
+				{
+					fileOp.wfunc = FO_COPY;
+				}
+				else
+				{
+					fileOp.wfunc = FO_MOVE;
+				}
+				fileOp.pfrom = Marshal.StringToHGlobalAnsi(copyFrom + "\0");
+				fileOp.pto = Marshal.StringToHGlobalAnsi(copyTo + "\0");
+				SHFileOperation(ref fileOp);
+				Marshal.FreeHGlobal(fileOp.pfrom);
+				Marshal.FreeHGlobal(fileOp.pto);
+
+				ListViewItem copyItem = new ListViewItem(item.Text);
+				copyItem.SubItems.Add(copyTo);
+				copyList.Items.Add(copyItem);
+			}
+
+			rememberPath(this.originalPath, originalComboBox);
+			rememberPath(this.copyPath, copyComboBox);
+		}
+
+		/// <summary>
+		/// Puts the box's folder first in paths, which keeps five at most, newest first, without
+		/// repeats or empty ones, and refills the box's drop-down items from them. The box's Text
+		/// is left as it is.
+		/// </summary>
+		private void rememberPath(string[] paths, ComboBox comboBox)
+		{
+			List<string> list = new List<string>();
+			list.Add(comboBox.Text);
+			foreach (string path in paths)
+			{
+				if (list.Contains(path) == false)
+				{
+					list.Add(path);
+				}
+			}
+			list.RemoveAll(String.IsNullOrEmpty);
+
+			comboBox.Items.Clear();
+			for (int i = 0; i < paths.Length; i++)
+			{
+				paths[i] = "";
+				if (i < list.Count)
+				{
+					paths[i] = list[i];
+					comboBox.Items.Add(paths[i]);
+				}
+			}
 		}
 
 		private void cancelButton_Click(object sender, System.EventArgs e)
