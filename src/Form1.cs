@@ -853,7 +853,7 @@ namespace mvFile
 							// Rebuilds the full path from the folder column (index 4) and the name
 							// column (index 0), so a file already listed from an earlier call is
 							// not added again.
-							string folderFileName = itemCheck.SubItems[4].Text + "\\" + itemCheck.SubItems[0].Text;
+							string folderFileName = itemCheck.SubItems[4].Text + Path.DirectorySeparatorChar + itemCheck.SubItems[0].Text;
 							if (folderFileName == info.FullName)
 							{
 								bEqual = true;
@@ -946,7 +946,7 @@ namespace mvFile
 				// Image.FromFile keeps its file open while the image is in use; loading the source
 				// would leave it locked for a later move. Main deletes these .mf copies at the
 				// next start.
-				string copyTo = Environment.GetFolderPath(Environment.SpecialFolder.Templates) + @"\";
+				string copyTo = Environment.GetFolderPath(Environment.SpecialFolder.Templates) + Path.DirectorySeparatorChar;
 				copyTo = copyTo + originalFileList.SelectedItems[0].Text + ".mf";
 				// If a copy of that name is already there, CopyTo throws and is ignored, so the
 				// existing copy is shown. Two files with the same name in different subfolders

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -24,7 +25,9 @@ namespace mvFile.Tests
 				Assert.Equal("0 KB", Item(list, "b.txt").SubItems[1].Text);
 				Assert.All(list.Items.Cast<ListViewItem>(), item => Assert.True(item.Checked));
 
+				// Each top-folder file stays listed once.
 				Get<CheckBox>(form, "subFolderCheckBox").Checked = true;
+				Assert.Equal(new[] { "a.jpg", "b.txt", "c.png" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n));
 				Assert.Equal(Path.Combine(dir, "sub"), Item(list, "c.png").SubItems[4].Text);
 
 				Get<ComboBox>(form, "originalComboBox").Text = Path.Combine(dir, "none");
@@ -72,6 +75,40 @@ namespace mvFile.Tests
 				Assert.Equal(dir, list.Items[0].SubItems[4].Text);
 				Assert.True(list.Items[0].Checked);
 			}
+		}
+
+		[Fact]
+		public void SelectingAnImagePreviewsIt()
+		{
+			string templates = Environment.GetFolderPath(Environment.SpecialFolder.Templates);
+			Directory.CreateDirectory(templates);
+			string name = Guid.NewGuid().ToString("N");
+			using (Bitmap bitmap = new Bitmap(40, 30))
+			{
+				bitmap.Save(Path.Combine(dir, name + ".png"));
+			}
+			MakeFile(name + ".txt", 10, DateTime.Now);
+			using (Form1 form = Start())
+			{
+				ListView list = Get<ListView>(form, "originalFileList");
+				PictureBox preview = Get<PictureBox>(form, "selectPicture");
+				Get<ComboBox>(form, "originalComboBox").Text = dir;
+
+				Item(list, name + ".png").Selected = true;
+				Raise(list, "OnClick", EventArgs.Empty);
+				Assert.Equal(new Size(40, 30), preview.Image.Size);
+
+				Item(list, name + ".txt").Selected = true;
+				Raise(list, "OnClick", EventArgs.Empty);
+				Assert.Null(preview.Image);
+
+				Item(list, name + ".png").Selected = true;
+				Raise(list, "OnClick", EventArgs.Empty);
+				Get<CheckBox>(form, "previewCheckBox").Checked = false;
+				Assert.Null(preview.Image);
+			}
+			File.Delete(Path.Combine(templates, name + ".png.mf"));
+			File.Delete(Path.Combine(templates, name + ".txt.mf"));
 		}
 	}
 }
