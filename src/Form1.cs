@@ -838,12 +838,12 @@ namespace mvFile
 						long size = info.Length;
 						if (size > 0)
 						{
-							// Rounds up to whole KB. For example, 1500 bytes gives 1500/1024+1 = 2
-							// KB and 2048 bytes gives 3 KB. An empty file stays 0 KB.
-							size = size / 1024 + 1;
+							// Rounds up to whole KB. For example, 1500 bytes gives 2 KB and 2048
+							// bytes gives 2 KB. An empty file stays 0 KB.
+							size = (size + 1023) / 1024;
 						}
 						item.SubItems.Add(string.Format("{0:N0}", size) + " KB");
-						item.SubItems.Add(string.Format("{0:yyyy/MM/dd hh:mm:ss}", info.LastWriteTime));
+						item.SubItems.Add(string.Format("{0:yyyy/MM/dd HH:mm:ss}", info.LastWriteTime));
 
 						item.SubItems.Add(info.Extension.Replace(".", ""));
 						item.SubItems.Add(info.DirectoryName);
@@ -948,13 +948,19 @@ namespace mvFile
 				// next start.
 				string copyTo = Environment.GetFolderPath(Environment.SpecialFolder.Templates) + Path.DirectorySeparatorChar;
 				copyTo = copyTo + originalFileList.SelectedItems[0].Text + ".mf";
-				// If a copy of that name is already there, CopyTo throws and is ignored, so the
-				// existing copy is shown. Two files with the same name in different subfolders
-				// share one copy name.
+				// A copy of that name that is already there, from an earlier preview or from a file
+				// with the same name in another subfolder, is overwritten. The image shown is
+				// released first, so its copy can be overwritten.
+				Image shownImage = selectPicture.Image;
+				selectPicture.Image = null;
+				if (shownImage != null)
+				{
+					shownImage.Dispose();
+				}
 				try
 				{
 					FileInfo fileInfo = new FileInfo(copyFrom);
-					fileInfo.CopyTo(copyTo);
+					fileInfo.CopyTo(copyTo, true);
 				}
 				catch
 				{
@@ -1032,8 +1038,17 @@ namespace mvFile
 			TreeNode node;
 			// The pattern is used as a custom DateTime format. In "yyyy年/MM月", "yyyy" and "MM"
 			// become digits and "年" and "月" stay literal. Each '/' becomes the culture's date
-			// separator, and the Split below relies on that separator being '/'.
-			string cs = String.Format("{0:" + this.folderComboBox.Text + "}", DateTime.Now);
+			// separator, and the Split below relies on that separator being '/'. A pattern that is
+			// not a valid format, such as one with a brace, shows the root alone.
+			string cs;
+			try
+			{
+				cs = String.Format("{0:" + this.folderComboBox.Text + "}", DateTime.Now);
+			}
+			catch (FormatException)
+			{
+				return;
+			}
 
 			// "e" and "x" are not format specifiers, so "ex" passes through the format unchanged.
 			// It is then shown as "jpg" to stand for a folder named by the file's extension.
@@ -1140,7 +1155,16 @@ namespace mvFile
 				{
 					// The folder that refreshTreeView previews, from this file's date, with "ex"
 					// as the file's extension.
-					string cs = String.Format("{0:" + this.folderComboBox.Text + "}", this.fileDateTimeArray[i]);
+					string cs;
+					try
+					{
+						cs = String.Format("{0:" + this.folderComboBox.Text + "}", this.fileDateTimeArray[i]);
+					}
+					catch (FormatException)
+					{
+						MessageBox.Show("フォルダの作成形式が正しくありません。", this.aplTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+						return;
+					}
 					cs = cs.Replace("ex", item.SubItems[3].Text);
 					copyTo += "\\" + ReplaceString(cs, '/', '\\');
 				}
@@ -1490,10 +1514,10 @@ namespace mvFile
 				long size = info.Length;
 				if (size > 0)
 				{
-					size = size / 1024 + 1;
+					size = (size + 1023) / 1024;
 				}
 				item.SubItems.Add(string.Format("{0:N0}", size) + " KB");
-				item.SubItems.Add(string.Format("{0:yyyy/MM/dd hh:mm:ss}", info.LastWriteTime));
+				item.SubItems.Add(string.Format("{0:yyyy/MM/dd HH:mm:ss}", info.LastWriteTime));
 
 				DateTime[] fileDateTimeArraySave = new DateTime[this.fileDateTimeArray.Length];
 				Array.Copy(this.fileDateTimeArray, fileDateTimeArraySave, this.fileDateTimeArray.Length);
@@ -1527,11 +1551,10 @@ namespace mvFile
 			{
 				return;
 			}
-			// The script is written to the current directory. Its shortcut target is the script's
-			// CurrentDirectory plus the exe name, so the shortcut points at the right exe only
-			// when the current directory is the exe's folder.
+			// The script is written to the current directory. Its shortcut target is the exe's
+			// full path.
 			string scriptFileName = Directory.GetCurrentDirectory() + "\\sendtoAdd.js";
-			string exeFileName = Path.GetFileName(Application.ExecutablePath);
+			string exeFileName = Application.ExecutablePath;
 			string sendtoFileName = Environment.GetFolderPath(Environment.SpecialFolder.SendTo) + "\\" + aplTitle + ".lnk";
 
 			if (checkBoxSendto.Checked == true)
@@ -1545,11 +1568,11 @@ namespace mvFile
 						scry.WriteLine("ws = WScript.CreateObject('WScript.Shell');");
 						// In the C# source '\\\\' becomes '\\' in the script, which is one
 						// backslash inside the JScript string. escapeScriptText doubles
-						// backslashes and escapes quotes so the title and exe name cannot end the
+						// backslashes and escapes quotes so the title and exe path cannot end the
 						// single-quoted string.
 						scry.WriteLine("ln = ws.SpecialFolders('SendTo') + '\\\\' + '" + escapeScriptText(this.aplTitle) + ".lnk';");
 						scry.WriteLine("sc = ws.CreateShortcut(ln);");
-						scry.WriteLine("sc.TargetPath = ws.CurrentDirectory + '\\\\" + escapeScriptText(exeFileName) + "';");
+						scry.WriteLine("sc.TargetPath = '" + escapeScriptText(exeFileName) + "';");
 						scry.WriteLine("sc.Save();");
 					}
 

@@ -24,6 +24,10 @@ namespace mvFile.Tests
 				Assert.Single(root.Nodes);
 				Assert.Empty(root.Nodes[0].Nodes[0].Nodes[0].Nodes);
 
+				// A pattern that is not a format, as while a brace is typed, shows the root alone.
+				Get<ComboBox>(form, "folderComboBox").Text = "{yyyy}/MM";
+				Assert.Empty(tree.Nodes[0].Nodes);
+
 				Get<CheckBox>(form, "folderCheckBox").Checked = false;
 				Assert.False(Get<ComboBox>(form, "folderComboBox").Enabled);
 				Assert.False(tree.Enabled);

@@ -91,15 +91,12 @@ namespace mvFile.Tests
 			}
 		}
 
-		[Fact]
-		public void AnEmptyDestinationWarnsAndCopiesNothing()
+		/// <summary>Clicks 実行 and closes each message box that it opens, as a user would; returns their captions.</summary>
+		private static List<string> ClickRun(Form1 form)
 		{
-			MakeFile(Path.Combine("from", "a.jpg"), 10, march2020);
 			List<string> shown = new List<string>();
-			using (Form1 form = Run("yyyy/MM", ""))
 			using (Timer timer = new Timer())
 			{
-				// Closes the message box that the run opens, as a user would.
 				timer.Interval = 200;
 				timer.Tick += delegate
 				{
@@ -111,9 +108,24 @@ namespace mvFile.Tests
 				};
 				timer.Start();
 				Get<Button>(form, "runButton").PerformClick();
+			}
+			return shown;
+		}
 
-				Assert.Equal(new[] { "mvFile" }, shown);
+		[Fact]
+		public void AnEmptyDestinationOrAPatternThatIsNotAFormatWarnsAndCopiesNothing()
+		{
+			MakeFile(Path.Combine("from", "a.jpg"), 10, march2020);
+			using (Form1 form = Run("yyyy/MM", ""))
+			{
+				Assert.Equal(new[] { "mvFile" }, ClickRun(form));
+
+				Get<ComboBox>(form, "copyComboBox").Text = To();
+				Get<ComboBox>(form, "folderComboBox").Text = "{yyyy}/MM";
+				Assert.Equal(new[] { "mvFile" }, ClickRun(form));
+
 				Assert.Empty(Get<ListView>(form, "copyList").Items);
+				Assert.False(Directory.Exists(To()));
 				Assert.Equal(new[] { "a.jpg" }, Directory.GetFiles(Path.Combine(dir, "from")).Select(Path.GetFileName));
 			}
 		}

@@ -21,7 +21,7 @@ namespace mvFile.Tests
 				Get<ComboBox>(form, "originalComboBox").Text = dir;
 
 				Assert.Equal(2, list.Items.Count);
-				Assert.Equal(new[] { "a.jpg", "2 KB", "2021/11/20 03:04:05", "jpg", dir }, Item(list, "a.jpg").SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+				Assert.Equal(new[] { "a.jpg", "2 KB", "2021/11/20 15:04:05", "jpg", dir }, Item(list, "a.jpg").SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
 				Assert.Equal("0 KB", Item(list, "b.txt").SubItems[1].Text);
 				Assert.All(list.Items.Cast<ListViewItem>(), item => Assert.True(item.Checked));
 
