@@ -1562,18 +1562,18 @@ namespace mvFile
 				// 送るメニューに登録する
 				try
 				{
-					using (StreamWriter scry = new StreamWriter(scriptFileName, false, System.Text.Encoding.GetEncoding("shift_jis")))
+					using (StreamWriter script = new StreamWriter(scriptFileName, false, System.Text.Encoding.GetEncoding("shift_jis")))
 					{
 
-						scry.WriteLine("ws = WScript.CreateObject('WScript.Shell');");
+						script.WriteLine("ws = WScript.CreateObject('WScript.Shell');");
 						// In the C# source '\\\\' becomes '\\' in the script, which is one
 						// backslash inside the JScript string. escapeScriptText doubles
 						// backslashes and escapes quotes so the title and exe path cannot end the
 						// single-quoted string.
-						scry.WriteLine("ln = ws.SpecialFolders('SendTo') + '\\\\' + '" + escapeScriptText(this.aplTitle) + ".lnk';");
-						scry.WriteLine("sc = ws.CreateShortcut(ln);");
-						scry.WriteLine("sc.TargetPath = '" + escapeScriptText(exeFileName) + "';");
-						scry.WriteLine("sc.Save();");
+						script.WriteLine("ln = ws.SpecialFolders('SendTo') + '\\\\' + '" + escapeScriptText(this.aplTitle) + ".lnk';");
+						script.WriteLine("sc = ws.CreateShortcut(ln);");
+						script.WriteLine("sc.TargetPath = '" + escapeScriptText(exeFileName) + "';");
+						script.WriteLine("sc.Save();");
 					}
 
 					if (File.Exists(scriptFileName))
