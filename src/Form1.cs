@@ -909,9 +909,8 @@ namespace mvFile
 
 		private void originalFileList_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			// 0x26 and 0x28 are the Up and Down arrow key codes, which move the selection, so the
-			// preview follows it.
-			if ((e.KeyValue == 0x26) || (e.KeyValue == 0x28))
+			// The Up and Down arrow keys move the selection, so the preview follows it.
+			if ((e.KeyCode == Keys.Up) || (e.KeyCode == Keys.Down))
 			{
 				viewImage();
 			}
