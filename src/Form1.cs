@@ -1351,7 +1351,7 @@ namespace mvFile
 				rk.SetValue("Preview", this.previewCheckBox.Checked.ToString());
 				rk.SetValue("Copy", this.radioCopy.Checked.ToString());
 				rk.SetValue("MakeFollder", this.folderCheckBox.Checked.ToString());
-				rk.SetValue("FollderType", this.folderComboBox.Text.ToString());
+				rk.SetValue("FollderType", this.folderComboBox.Text);
 
 				// Empty slots are skipped, so an older value under that name stays in the
 				// registry.
@@ -1484,7 +1484,7 @@ namespace mvFile
 			if (File.Exists(fileName))
 			{
 				this.Cursor = Cursors.WaitCursor;
-				Process.Start(@fileName);
+				Process.Start(fileName);
 				this.Cursor = Cursors.Default;
 			}
 		}
